@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RankingButton : MonoBehaviour {
+
+	void OnMouseDown () {
+		RankingController.main.Show();
+	}
+}

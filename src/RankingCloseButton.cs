@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RankingCloseButton : MonoBehaviour {
+
+	void OnMouseDown () {
+		RankingController.main.Hide();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RestartButton : MonoBehaviour {
+	
+	void OnMouseDown () {
+		if (ReviewController.show) {
+			return;
+		}
+		RestartController.main.Show();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SettingButton : MonoBehaviour {
+	
+	void OnMouseDown () {
+		SettingsController.main.Show();
+	}
+}
