@@ -266,10 +266,11 @@ public static class Engine
     }
 
     static bool Active(Component c) => c != null && c.gameObject.activeInHierarchy;
-    public static List<T> Find<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+    public static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
+    public static List<T> Find<T>() => Active().SelectMany(g => g.components).OfType<T>().ToList();
     static bool Below(Transform t, Transform root) => t == root || (t.parent is not null && Below(t.parent, root));
 
-    public static GameObject Find(string name) => objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy)
+    public static GameObject Find(string name) => Active().FirstOrDefault(g => g.name == name)
         ?? throw new ArgumentException("no active object named " + name);
 
     // Keeps an object and its children out of the scene: only Instantiate copies it.
@@ -341,6 +342,14 @@ public static class Engine
         foreach (MonoBehaviour b in Find(name).components.OfType<MonoBehaviour>())
             Send(b, "OnMouseDown");
         Frame();
+    }
+
+    public static void Hold(Vector3 pointer)
+    {
+        Input.mousePosition = pointer;
+        Input.mouseHeld = true;
+        Frame();
+        Input.mouseHeld = false;
     }
 
     public static void Collide(GameObject obj, GameObject other)
