@@ -1,6 +1,4 @@
 // The host's part: loads "Home", then passes the player's typed taps, drags, hits and waits to the stand-in engine.
-using System;
-using System.Linq;
 using UnityEngine;
 
 Scenes.Register();

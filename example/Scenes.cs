@@ -1,4 +1,4 @@
-// The game's two scenes as Unity's scene files hold them: named objects, fields wired, blank placeholders for art.
+// The game's scenes as Unity's scene files hold them, with blank placeholders for art.
 using UnityEngine;
 
 public static class Scenes
@@ -37,7 +37,7 @@ public static class Scenes
         background.building = Engine.Prefab(Obj("Building"));
         background.buildingHeight = 2;
         background.depthMultiplier = 1;
-        background.movement = 0.1f;
+        background.movement = 0.15f;
 
         var play = Add<GotoScene>("Play");
         play.sceneName = "Game";
@@ -80,26 +80,22 @@ public static class Scenes
         var healing = Obj("Healing");
         Add<TextMesh>("Healing Text", 0, 0, healing.transform);
         var death = Obj("Second Death");
-        Add<SpriteRenderer>("Piece 1", -0.2f, 0, death.transform);
-        Add<SpriteRenderer>("Piece 2", 0.2f, 0, death.transform);
-        var jokerEffect = Obj("Joker Effect");
+        Add<SpriteRenderer>("Piece", 0, 0, death.transform);
+        var jokerEffect = Engine.Prefab(Obj("Joker Effect"));
         jokerEffect.tag = "Joker Effect";
         Engine.Prefab(healing);
         Engine.Prefab(death);
-        Engine.Prefab(jokerEffect);
-        var red = new Color(1, 0, 0);
 
         Block<Block>("Block 1", -2, 3, map.transform).hp = 2;
         Block<Block>("Block 2", 0, 0, map.transform).hp = 2;
         var joker = Block<Joker>("Joker", -1, 3, map.transform);
         joker.healing = healing;
         joker.secondDeathAnimation = death;
-        joker.deathColor = red;
         joker.jokerEffect = jokerEffect;
         var destroyer = Block<Destroyer>("Destroyer", 2, 2, map.transform);
         destroyer.healing = healing;
         destroyer.secondDeathAnimation = death;
-        destroyer.deathColor = red;
+        destroyer.deathColor = new Color(1, 0, 0);
         destroyer.effect = Anim(Obj("Destroyer Effect", 2, 2, destroyer.transform).transform);
         var minion = Block<EndlessMinion>("Endless Minion", -2, 1, map.transform);
         minion.hp = 2;
@@ -107,7 +103,6 @@ public static class Scenes
         var major = Block<Major>("Major", 2, 1, map.transform);
         major.healing = healing;
         major.secondDeathAnimation = death;
-        major.deathColor = red;
         major.majorEffect = Engine.Prefab(Obj("Major Effect"));
 
         var game = Add<GameController>("GameController", 0, -4);
@@ -151,7 +146,6 @@ public static class Scenes
         guide.root.SetActive(false);
         Add<GuideClose>("Guide Close", 0, -2, guide.root.transform).controller = guide;
         guide.shareToPlay = Obj("Share To Play", 0, 0, guide.transform);
-        guide.shareToPlay.SetActive(false);
         Add<ShareToPlay>("Share", -1, -1, guide.shareToPlay.transform);
         Add<PurchaseSupport>("Support", 1, -1, guide.shareToPlay.transform);
 

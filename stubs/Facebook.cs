@@ -1,7 +1,4 @@
-// Stand-in for the Facebook SDK (Facebook.Unity), a sign-in stand-in: Init succeeds; a login has no access token
-// and a share is not posted, unless a test's own call sets FB.signsIn and FB.posts.
-using System;
-using System.Collections.Generic;
+// Stand-in for the Facebook SDK: no one signs in or posts unless a test's own call sets FB.signsIn, FB.posts.
 
 namespace Facebook.Unity;
 

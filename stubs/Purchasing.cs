@@ -1,12 +1,9 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing) and a billing stand-in behind it: every purchase answers
-// unpaid unless a test's own call sets Store.pays; a paid product stays owned for the run.
-using System;
-using System.Collections.Generic;
+// Stand-in for Unity IAP and its store: unpaid unless a test's own call sets Store.pays; paid stays owned.
 
 namespace UnityEngine.Purchasing;
 
-public enum ProductType { Consumable, NonConsumable }
-public enum PurchaseProcessingResult { Complete, Pending }
+public enum ProductType { NonConsumable }
+public enum PurchaseProcessingResult { Complete }
 public enum InitializationFailureReason { PurchasingUnavailable }
 public enum PurchaseFailureReason { PaymentDeclined }
 

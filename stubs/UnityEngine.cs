@@ -1,9 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.SceneManagement): only the members the game calls,
-// plus Engine, the host's part (frames, taps, collisions, scenes, prefabs). Nothing here is the game's logic.
-using System;
+// Stand-in for the Unity engine: the members the game calls, and Engine, the host's part (frames, taps, scenes).
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -52,7 +48,7 @@ public class Object
         return n;
     }
 
-    public static void Destroy(Object obj, float t = 0) => Engine.doomed.Add((obj, Time.time + t));
+    public static void Destroy(Object obj, float t = 0) => Engine.doomed.Add((obj as GameObject ?? ((Component)obj).gameObject, Time.time + t));
 }
 
 public class GameObject : Object
@@ -63,7 +59,7 @@ public class GameObject : Object
     public readonly Transform transform;
     internal List<Component> components = new List<Component>();
 
-    public GameObject(string name = "GameObject")
+    public GameObject(string name)
     {
         this.name = name;
         transform = new Transform { gameObject = this };
@@ -85,7 +81,6 @@ public class Component : Object
 {
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
-    public string name => gameObject.name;
     public string tag { get => gameObject.tag; set => gameObject.tag = value; }
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
@@ -119,9 +114,7 @@ public class Transform : Component
     public Transform GetChild(int index) => children[index];
 }
 
-public class Behaviour : Component { }
-
-public class MonoBehaviour : Behaviour
+public class MonoBehaviour : Component
 {
     internal bool started;
 
@@ -134,7 +127,6 @@ public struct Vector2
     public Vector2(float x, float y) { this.x = x; this.y = y; }
     public Vector2 normalized => this * (1 / MathF.Sqrt(x * x + y * y));
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 }
 
@@ -199,7 +191,7 @@ public static class PlayerPrefs
     public static void DeleteAll() => prefs.Clear();
 }
 
-public class Camera : Behaviour
+public class Camera : Component
 {
     public float orthographicSize = 5;
     public int pixelWidth = 600, pixelHeight = 1000;
@@ -216,7 +208,7 @@ public static class Input
     public static bool GetMouseButton(int button) => mouseHeld;
 }
 
-public class Animator : Behaviour
+public class Animator : Component
 {
     public string lastTrigger;
     public void SetTrigger(string name) => lastTrigger = name;
@@ -227,10 +219,10 @@ public class TextMesh : Component { public string text; }
 public class Rigidbody2D : Component { public Vector2 velocity; }
 public class Collision2D { public GameObject gameObject; }
 
-public class AudioSource : Behaviour
+public class AudioSource : Component
 {
     public float volume = 1;
-    public void Play() => Console.WriteLine($"sound {name} plays at volume {volume:0.##}");
+    public void Play() => Console.WriteLine($"sound {gameObject.name} plays at volume {volume:0.##}");
 }
 
 public static class Application
@@ -242,7 +234,7 @@ public static class Application
 public static class Engine
 {
     internal static List<GameObject> objects = new List<GameObject>();
-    internal static List<(Object obj, float at)> doomed = new List<(Object, float)>();
+    internal static List<(GameObject obj, float at)> doomed = new List<(GameObject, float)>();
     static List<(MonoBehaviour b, IEnumerator e, float at)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
     public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
@@ -295,8 +287,8 @@ public static class Engine
 
     static void Starts()
     {
-        foreach (MonoBehaviour b in Find<MonoBehaviour>().Where(b => !b.started))
-            if (Active(b))
+        foreach (MonoBehaviour b in Find<MonoBehaviour>())
+            if (!b.started && Active(b))
             {
                 b.started = true;
                 Send(b, "Start");
@@ -310,8 +302,6 @@ public static class Engine
         foreach (MonoBehaviour b in Find<MonoBehaviour>())
             if (Active(b) && b.started)
                 Send(b, "Update");
-        foreach (Rigidbody2D body in Find<Rigidbody2D>())
-            body.transform.position += (Vector3)body.velocity * seconds;
         foreach (var r in routines.Where(r => r.at <= Time.time).ToList())
         {
             routines.Remove(r);
@@ -321,7 +311,7 @@ public static class Engine
         foreach (var d in doomed.Where(d => d.at <= Time.time).ToList())
         {
             doomed.Remove(d);
-            Kill(d.obj as GameObject ?? ((Component)d.obj).gameObject);
+            Kill(d.obj);
         }
         if (SceneManager.pending != null)
         {
