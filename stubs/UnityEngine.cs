@@ -17,7 +17,7 @@ public class Object
     public static T Instantiate<T>(T original) where T : Object
     {
         var map = new Dictionary<Object, Object>();
-        GameObject copy = Copy(original as GameObject ?? ((Component)(Object)original).gameObject, null, map);
+        Copy(original as GameObject ?? ((Component)(Object)original).gameObject, null, map);
         foreach (Component c in map.Values.OfType<Component>())
             for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Engine.members))
