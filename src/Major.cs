@@ -68,9 +68,9 @@ public class Major : Block
     {
         GameObject tmp = Instantiate(majorEffect);
 
-        Vector3 position2 = transform.position;
-        position2.z--;
-        tmp.transform.position = position2;
+        Vector3 effectPosition = transform.position;
+        effectPosition.z--;
+        tmp.transform.position = effectPosition;
         tmp.transform.parent = transform;
 
         for (int i = 0; i < MapGenerator.main.length; i++)
