@@ -91,7 +91,6 @@ public class Joker : Block
         MapGenerator.stepEnd--;
     }
 
-    // METHODS
     private void UpdateStatus()
     {
         silence = true;
@@ -104,7 +103,7 @@ public class Joker : Block
             {
                 silence = false;
 
-                Vector3 position = tmp.transform.position;
+                Vector3 position = tmp.position;
                 position.z--;
 
                 for (int j = 0; j < MapGenerator.main.effectContainer.childCount; j++)
